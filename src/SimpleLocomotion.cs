@@ -94,8 +94,8 @@ public class SimpleLocomotion : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		Move ();
 		Rotate();
+		Move ();
 		Jump ();
 		
 		GameManager gm = FindObjectOfType(typeof (GameManager)) as GameManager;
