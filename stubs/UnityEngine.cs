@@ -29,7 +29,7 @@ public static class Engine {
 	}
 
 	static void Hit (Collider a, Collider b) {
-		foreach (var s in a.gameObject.components.OfType<MonoBehaviour> ().ToList ()) Send (s, "OnTriggerEnter", b);
+		foreach (var s in a.gameObject.components.OfType<MonoBehaviour> ()) Send (s, "OnTriggerEnter", b);
 	}
 
 	public static void Frame () {
