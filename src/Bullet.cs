@@ -22,7 +22,7 @@ public class Bullet : MonoBehaviour {
 		
 		transform.rotation = new Quaternion (0, side * 180, 0, 0);
 		
-		transform.Translate (shootPower, 0, 0);
+		transform.Translate (shootPower * Time.timeScale, 0, 0);
 	
 	}
 		

@@ -94,11 +94,14 @@ public class SimpleLocomotion : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-		Rotate();
-		Move ();
-		Jump ();
-		
 		GameManager gm = FindObjectOfType(typeof (GameManager)) as GameManager;
+		
+		if (gm.gameOver == false && gm.pause == false)
+		{
+			Rotate();
+			Move ();
+			Jump ();
+		}
 		
 		// Firing is checked against pause and game over, because spawning bullets does not depend
 		// on time scale.

@@ -51,6 +51,11 @@ public class GameTests {
 		Assert.Equal (-1, p.right.x);
 		Program.Run ("move 0.1 5");
 		Assert.Equal (0.5f, p.position.x, 3);
+		Program.Run ("key Escape");
+		Program.Run ("move 1 5");
+		Program.Run ("jump 2");
+		Assert.Equal (0.5f, p.position.x, 3);
+		Assert.Equal (0, p.position.y);
 	}
 
 	[Fact]
