@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class EnemyAI : MonoBehaviour {
 	
-	GameObject player;
+	GameObject house;
 	
 	CharacterController controller;
 	
@@ -17,16 +17,16 @@ public class EnemyAI : MonoBehaviour {
 		controller = GetComponent <CharacterController> ();
 		
 		// Enemies head for the object named HOUSE, not for the player.
-		player = GameObject.Find ("HOUSE");
+		house = GameObject.Find ("HOUSE");
 	}
 	
-	void KillPlayer ()
+	void WalkToHouse ()
 	{
-		Vector3 playerPos = player.transform.position;
+		Vector3 housePos = house.transform.position;
 		
 		// Both branches move along transform.right, so the facing set from side decides the world
 		// direction.
-		if (playerPos.x > transform.position.x)
+		if (housePos.x > transform.position.x)
 		{
 			side = 0;
 			controller.Move (speed * transform.right);
@@ -49,7 +49,7 @@ public class EnemyAI : MonoBehaviour {
 		
 		if (gm.gameOver == false && gm.pause == false) 
 		{
-			KillPlayer ();
+			WalkToHouse ();
 		}
 		
 		if (!controller.isGrounded) 
